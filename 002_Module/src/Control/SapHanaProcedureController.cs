@@ -22,8 +22,8 @@ namespace Module.Control
 
         public static void SetupStoredProcedure()
         {
-            var dt = DataLayerHelper.GetBestPossibleDataLayerInstance();
-            var setup = dt.ObjectGenerator<Model.Configuration>()
+            var dataLayer = DataLayerHelper.GetBestPossibleDataLayerInstance();
+            var setup = dataLayer.ObjectGenerator<Model.Configuration>()
                 .FirstOrDefault(x => x.Code == "Setup");
 
             // With no "Setup" record nothing is installed and no version is written, so the check
@@ -32,37 +32,33 @@ namespace Module.Control
                 setup.ProcedureVersion < CurrentProcedureVersion)
             {
                 // ELDERIX - Setup PPOS SP_POSTTRANSACTIONNOTICE
-                CreateElderixProcedure(dt);
+                CreateElderixProcedure(dataLayer);
 
                 // SAP - Update PPOS procedures
-                var ppositemprocedureChanges = Resource.SBO_SP_POSTTRANSACTIONNOTICE_MODIFICATION;
-
                 AddToSapProcedureIfNeeded(
-                    dt,
+                    dataLayer,
                     "SBO_SP_POSTTRANSACTIONNOTICE",
                     "BOY_SP_CLOUD_POSTTRANSACTIONNOTICE",
-                    ppositemprocedureChanges,
+                    Resource.SBO_SP_POSTTRANSACTIONNOTICE_MODIFICATION,
                     Addon.CurrentDatabaseName);
 
                 // The version is written only after both procedure steps have succeeded, so a
                 // failure leaves the old version and the next start tries again.
                 setup.ProcedureVersion = CurrentProcedureVersion;
-                dt.UserTable.UpdateRecord(setup);
+                dataLayer.UserTable.UpdateRecord(setup);
 
                 Log.WriteDefaultLogEntry("Updated BOY procedure for database: " + Addon.CurrentDatabaseName);
             }
         }
 
-        private static void CreateElderixProcedure(DataLayerInstance dt)
+        private static void CreateElderixProcedure(DataLayerInstance dataLayer)
         {
-            var ppositemprocedure = Resource.BOY_SP_CLOUD_POSTTRANSACTIONNOTICE;
-
             // Drop PPOS procedures
             try
             {
                 // The drop fails when the procedure does not exist yet, as on a first install, so
                 // that error is ignored and the create below still runs.
-                dt.ExecuteCommand(
+                dataLayer.ExecuteCommand(
                     "DROP PROCEDURE BOY_SP_CLOUD_POSTTRANSACTIONNOTICE",
                     QueryParsingOptions.IgnoreQuotes);
             }
@@ -70,7 +66,7 @@ namespace Module.Control
             {
             }
 
-            dt.ExecuteCommand(ppositemprocedure, QueryParsingOptions.IgnoreQuotes);
+            dataLayer.ExecuteCommand(Resource.BOY_SP_CLOUD_POSTTRANSACTIONNOTICE, QueryParsingOptions.IgnoreQuotes);
         }
 
         private static void AddToSapProcedureIfNeeded(
@@ -80,33 +76,33 @@ namespace Module.Control
             string updateProcedureWith,
             string database)
         {
-            var caseProcedureText = GetExistingProcedureText(
+            var existingProcedureText = GetExistingProcedureText(
                 instance,
                 sapProcedureName,
                 database);
 
             // The presence of the add-on procedure's name in the definition marks it as already
             // patched, so repeat runs neither back it up again nor insert the call twice.
-            if (!caseProcedureText.ToString().Contains(elderixProcedureName))
+            if (!existingProcedureText.ToString().Contains(elderixProcedureName))
             {
                 // Backup procedure
-                BackupProcedure(caseProcedureText.ToString());
+                BackupProcedure(existingProcedureText.ToString());
 
                 // Create new procedure
-                var sqlParametersObject = new SqlBuilder();
-                sqlParametersObject.AppendFormat(updateProcedureWith);
-                sqlParametersObject.AppendFormat(string.Empty);
-                sqlParametersObject.AppendFormat("-- Select the return values");
-                sqlParametersObject.AppendFormat("select :error, :error_message FROM dummy;");
+                var procedureEnding = new SqlBuilder();
+                procedureEnding.AppendFormat(updateProcedureWith);
+                procedureEnding.AppendFormat(string.Empty);
+                procedureEnding.AppendFormat("-- Select the return values");
+                procedureEnding.AppendFormat("select :error, :error_message FROM dummy;");
 
                 // Both markers are replaced, so the closing lines must appear in the existing
                 // definition exactly as written here. If they are missing, the text is run again
                 // unchanged and no call is added.
-                var newSqlProcedure = caseProcedureText.ToString().
+                var newSqlProcedure = existingProcedureText.ToString().
                     Replace("-- Select the return values", string.Empty).
                     Replace(
                         "select :error, :error_message FROM dummy;",
-                        sqlParametersObject.ToString());
+                        procedureEnding.ToString());
 
                 try
                 {
@@ -140,16 +136,16 @@ namespace Module.Control
         /// </summary>
         private static SqlBuilder GetExistingProcedureText(
             IDataLayerInstance instance,
-            string procureName,
+            string procedureName,
             string database)
         {
             var sql = "SELECT DEFINITION FROM SYS.PROCEDURES WHERE " +
                 "SCHEMA_NAME = '" + EscapeLiteral(database) + "' and " +
-                "PROCEDURE_NAME = '" + EscapeLiteral(procureName.ToUpperInvariant()) + "'";
+                "PROCEDURE_NAME = '" + EscapeLiteral(procedureName.ToUpperInvariant()) + "'";
 
-            var sqlSelectStoredProcedureText = new SqlBuilder();
-            sqlSelectStoredProcedureText.AppendFormat(instance.GetValueAsString(sql, QueryParsingOptions.IgnoreQuotes));
-            return sqlSelectStoredProcedureText;
+            var procedureText = new SqlBuilder();
+            procedureText.AppendFormat(instance.GetValueAsString(sql, QueryParsingOptions.IgnoreQuotes));
+            return procedureText;
         }
 
         /// <summary>
